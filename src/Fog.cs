@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class Fog : MonoBehaviour {
+
+    public GameObject fog_piece;
+    public int size_x;
+    public int size_y;
+ 
+	// Use this for initialization
+	void Start () {
+        float base_x = transform.position.x;
+        float base_y = transform.position.y;
+        for (int island_x = 0; island_x < size_x; island_x++) {
+            for (int island_y = 0; island_y < size_y; island_y++) {
+               // Tiles are placed 5 units apart from this object's position. For example, size_x 3
+               // gives x offsets 0, 5 and 10. Depth is always -9.
+               GameObject fog_object = (GameObject) Instantiate(fog_piece, new Vector3(island_x * 5 + base_x, island_y * 5 + base_y, -9), transform.rotation);
+               // Parenting keeps each tile under this object in the hierarchy.
+               fog_object.transform.SetParent(transform); 
+            }
+        }
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
