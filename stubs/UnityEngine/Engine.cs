@@ -30,7 +30,7 @@ namespace UnityEngine {
         /// <summary>One frame: new scripts start, every script updates, triggers fire, a requested level loads.</summary>
         public static void Frame() {
             StartNewScripts();
-            foreach (MonoBehaviour script in ActiveScripts()) {
+            foreach (MonoBehaviour script in Active<MonoBehaviour>()) {
                 if (script.started && !script.destroyed && script.gameObject.activeInHierarchy) { Call(script, "Update"); }
             }
             Triggers();
@@ -44,7 +44,7 @@ namespace UnityEngine {
         /// <summary>Awake of every new script, then Start of each, until a Start makes no more.</summary>
         static void StartNewScripts() {
             List<MonoBehaviour> fresh;
-            while ((fresh = ActiveScripts().FindAll(s => !s.started)).Count > 0) {
+            while ((fresh = Active<MonoBehaviour>().FindAll(s => !s.started)).Count > 0) {
                 foreach (MonoBehaviour script in fresh) {
                     if (!script.awoken) { script.awoken = true; Call(script, "Awake"); }
                 }
@@ -66,8 +66,6 @@ namespace UnityEngine {
             }
             return found;
         }
-
-        static List<MonoBehaviour> ActiveScripts() { return Active<MonoBehaviour>(); }
 
         /// <summary>Pairs of 2D colliders that begin or stop overlapping tell every script on both objects.</summary>
         static void Triggers() {
