@@ -126,13 +126,15 @@ public class Hero : MonoBehaviour {
 
     /// <summary>
     /// Casts along +z from the hero and samples the alpha of the hit texture. Walking is allowed
-    /// only over pixels with alpha above 0.01.
+    /// only over pixels with alpha above 0.01, so never off the map.
     /// </summary>
     public bool CheckAlphaBehindMe() {
         Ray ray = new Ray(transform.position, new Vector3(0, 0, 10));
         RaycastHit hit;
 
-        Physics.Raycast(ray, out hit);
+        if (Physics.Raycast(ray, out hit) == false) {
+            return false;
+        }
         Texture2D tex = (Texture2D)hit.collider.renderer.material.mainTexture;
         Vector2 pixel_uv = hit.textureCoord;
         // UV is scaled to pixels, e.g. u 0.5 on a 256-wide texture gives column 128.

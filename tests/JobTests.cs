@@ -46,6 +46,8 @@ public class JobTests {
         // Seven steps left reach x -0.75; the eighth would stand on the transparent strip.
         Assert.Contains("Hero at (-0.75, 0, 0), turned 0°, animator Direction=2", shell.Run("move -1 0 8") + shell.Run("look"));
         Assert.Equal(10 - 13 * 0.04f, TheHero().supplies, 4);
+        // The map ends at y 20.125, so the step to 20.25 finds nothing under it and is undone.
+        Assert.Contains("Hero at (-0.75, 20, 0)", shell.Run("move 0 1 84") + shell.Run("look"));
     }
 
     [Fact]
