@@ -120,17 +120,17 @@ public class Site : MonoBehaviour {
             case "DisableEvent":
 				// b1 chooses whether to remove from Random Events or from Events.
 				if (e.b1 == true) { //Disable children of "Random Pages" container.
-					Transform target_class = random_events.FindChild(e.link_name);
-					if (target_class != null) {
-						Destroy(target_class.gameObject);
+					Transform target_page = random_events.FindChild(e.link_name);
+					if (target_page != null) {
+						Destroy(target_page.gameObject);
 					}
 				}
 				else { //Disable children of "Events" container.
 					Debug.Log("Trying to disable: " + e.link_name);
-					Transform target_class = events.FindChild(e.link_name);
-					Debug.Log(target_class);
-					if (target_class != null) {
-						Destroy(target_class.gameObject);
+					Transform target_page = events.FindChild(e.link_name);
+					Debug.Log(target_page);
+					if (target_page != null) {
+						Destroy(target_page.gameObject);
 					}
 					// Clearing the flag sends later visits to random pages.
 					if (e.link_name == "Start") {
